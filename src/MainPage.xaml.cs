@@ -2,13 +2,9 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Documents;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
 using System.Collections.Generic;
 using System.Linq;
-using Telerik.Windows.Data;
 using Telerik.Windows.Controls;
 
 namespace SilverlightApplication27
@@ -24,6 +20,7 @@ namespace SilverlightApplication27
     {
       var vm = new FolderListViewModel();
       RadTreeListView1.ItemsSource = vm.Items;
+      RadTreeListView1.ChildTableDefinitions.Add(new TreeListViewTableDefinition { ItemsSource = new System.Windows.Data.Binding("Items") });
       RadTreeListView1.TemplateFields = vm.TemplateNames;
       // AddColumns walks TemplateFields, so that property must be set first; a null value makes
       // the foreach throw.
