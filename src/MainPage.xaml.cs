@@ -153,19 +153,14 @@ namespace SilverlightApplication27
 
     public void AddColumns()
     {
-
-      Telerik.Windows.Controls.GridViewDataColumn newColumn;
-      System.Windows.Data.Binding binding;
-
       foreach (KeyValuePair<string, string> entry in this.TemplateFields)
       {
-        newColumn = new Telerik.Windows.Controls.GridViewDataColumn();
+        Telerik.Windows.Controls.GridViewDataColumn newColumn = new Telerik.Windows.Controls.GridViewDataColumn();
         newColumn.Header = entry.Value;
         // Each field key becomes an indexer path into the row's TemplateValues. For example, key
         // "1" gives "TemplateValues[1]", which shows "hello@aaa" under the "Email" header. These
         // keys must match the keys of TemplateValues.
-        binding = new System.Windows.Data.Binding(string.Format("TemplateValues[{0}]", entry.Key));
-        newColumn.DataMemberBinding = binding;
+        newColumn.DataMemberBinding = new System.Windows.Data.Binding(string.Format("TemplateValues[{0}]", entry.Key));
         this.Columns.Add(newColumn);
       }
     }
