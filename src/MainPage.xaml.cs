@@ -130,14 +130,9 @@ namespace SilverlightApplication27
     /// </summary>
     public void LoadChildren()
     {
-      List<FolderViewModel> items = new List<FolderViewModel>();
       for (int i = 0; i < 10; i++)
       {
-        items.Add(new FolderViewModel("AA" + i.ToString(), false));
-      }
-      foreach (FolderViewModel item in items)
-      {
-        this.Items.Add(item);
+        this.Items.Add(new FolderViewModel("AA" + i.ToString(), false));
       }
     }
   }
